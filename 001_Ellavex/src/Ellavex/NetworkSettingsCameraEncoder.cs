@@ -59,6 +59,7 @@ namespace Ellavex
             settings.Add("backgroundColor.b", backgroundColor.b);
             settings.Add("backgroundColor.a", backgroundColor.a);
             settings.Add("clearFlags", clearFlags);
+            settings.Add("cullingMask", cullingMask);
             settings.Add("depth", depth);
             settings.Add("depthTextureMode", depthTextureMode);
             settings.Add("farClipPlane", farClipPlane);
@@ -92,6 +93,7 @@ namespace Ellavex
             backgroundColor.a = (float) data["backgroundColor.a"];
             // Unboxing to an enum also accepts a boxed value of its underlying integer type.
             clearFlags = (CameraClearFlags) data["clearFlags"];
+            cullingMask = (int) data["cullingMask"];
             depth = (float) data["depth"];
             depthTextureMode = (DepthTextureMode) data["depthTextureMode"];
             farClipPlane = (float) data["farClipPlane"];
@@ -111,6 +113,7 @@ namespace Ellavex
             GetComponent<Camera>().aspect = aspect;
             GetComponent<Camera>().backgroundColor = backgroundColor;
             GetComponent<Camera>().clearFlags = clearFlags;
+            GetComponent<Camera>().cullingMask = cullingMask;
             GetComponent<Camera>().depth = depth;
             GetComponent<Camera>().depthTextureMode = depthTextureMode;
             GetComponent<Camera>().farClipPlane = farClipPlane;
