@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The scene the editor would hold: its objects, their components and inspector values, with the
+/// data files as TextAssets. Objects are built as a scene loads them: inactive, filled, then activated.
+/// </summary>
+public static class GameScene
+{
+	public static TextAsset data(string fileName)
+	{
+		return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", fileName)));
+	}
+
+	/// <summary>
+	/// A test may hand in other environment settings; the start uses the data file's.
+	/// </summary>
+	public static GameObject build(string environmentJson = null)
+	{
+		var root = new GameObject("GameController");
+		root.SetActive(false);
+		var game = root.AddComponent<GameController>();
+		root.AddComponent<EnvironmentController>().environmentFile = environmentJson == null ? data("environment.json") : new TextAsset(environmentJson);
+		root.AddComponent<LocalizationController>().stringsFile = data("strings.json");
+		root.AddComponent<EconomyController>().economyData = data("economy.txt");
+
+		var menu = child(root, "Menu");
+		game.menuController = menu.AddComponent<MenuController>();
+		foreach (var panelName in new[] { "FireModesPanel", "darkDropTickets", "AdRemovalConfirmPanel", "PurchaseTicketsErrorPanel" })
+		{
+			panel(menu, panelName);
+		}
+
+		root.SetActive(true);
+		return root;
+	}
+
+	static GameObject child(GameObject parent, string name)
+	{
+		var g = new GameObject(name);
+		g.transform.parent = parent.transform;
+		return g;
+	}
+
+	// Panels start out of view.
+	static GameObject panel(GameObject menu, string name)
+	{
+		var g = child(menu, name);
+		g.SetActive(false);
+		g.AddComponent<PanelMover>();
+		return g;
+	}
+}
