@@ -24,6 +24,7 @@ public static class GameScene
 		root.AddComponent<EnvironmentController>().environmentFile = environmentJson == null ? data("environment.json") : new TextAsset(environmentJson);
 		root.AddComponent<LocalizationController>().stringsFile = data("strings.json");
 		root.AddComponent<EconomyController>().economyData = data("economy.txt");
+		root.AddComponent<ControllerSupportManager>();
 
 		var menu = child(root, "Menu");
 		game.menuController = menu.AddComponent<MenuController>();
@@ -31,6 +32,12 @@ public static class GameScene
 		{
 			panel(menu, panelName);
 		}
+		// The game-over screen's offers.
+		var pilotPack = panel(menu, "PilotPackOffer");
+		pilotPack.AddComponent<PilotPackOffer>().panel = pilotPack.AddComponent<PilotPackOfferPanel>();
+		var removeAds = panel(menu, "GameOverRemoveAds");
+		removeAds.AddComponent<RemoveAdsOffer>().priceLabel = child(removeAds, "PriceLabel").AddComponent<UnityEngine.UI.Text>();
+		panel(menu, "ShootButtonBanner").AddComponent<ShowShootButton>();
 
 		root.SetActive(true);
 		return root;

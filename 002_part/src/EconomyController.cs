@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Ellavex;
 
@@ -12,13 +14,31 @@ public class EconomyController : SingletonMono<EconomyController>
 
 	private IAPWrapper biller;
 
+	private class ItemPack
+	{
+		public string tag;
+		public string[] itemIDs;
+	}
+
+	private Dictionary<string, ItemPack> itemPacks = new Dictionary<string, ItemPack>();
+
 	void bootstrap()
 	{
 		MDebug.Log("[EconomyController] Running the economy script...");
 		// Coins are the one biller this program has.
 		biller = new CoinIAPWrapper();
+		CommandDispatch.dispatcher.registerFunction("defineItemPack", defineItemPack);
 		CommandDispatch.dispatcher.runScript(economyData.text);
 		biller.startIAP();
+	}
+
+	/// <summary>
+	/// defineItemPack &lt;packID&gt; &lt;tag&gt; &lt;itemID&gt;...
+	/// </summary>
+	private void defineItemPack(Command command)
+	{
+		string[] args = command.slicedArgList(1);
+		itemPacks[args[0]] = new ItemPack { tag = args[1], itemIDs = args.Skip(2).ToArray() };
 	}
 
 	public static string playerStringForKey(string key, string defaultValue)
@@ -56,6 +76,34 @@ public class EconomyController : SingletonMono<EconomyController>
 	public static bool isItemUnlocked(string itemID)
 	{
 		return playerStringForKey("ItemUnlocked_" + itemID, null).parseBool();
+	}
+
+	public static bool playerOwnsAdRemovalIAP()
+	{
+		return isItemUnlocked("remove_ads_iap");
+	}
+
+	/// <summary>
+	/// Ads removed in an older version, before the ad removal was an item.
+	/// </summary>
+	public static bool playerHasLegacyAdRemoval()
+	{
+		return playerStringForKey("LegacyAdRemoval", null).parseBool();
+	}
+
+	/// <summary>
+	/// A known pack with an item still locked.
+	/// </summary>
+	public static bool worthUnlockingPilotPack(string packID)
+	{
+		ItemPack pack;
+		return instance.itemPacks.TryGetValue(packID, out pack) && pack.itemIDs.Any((itemID) => !isItemUnlocked(itemID));
+	}
+
+	public string randomItemPackWorthOffering(string tag)
+	{
+		string[] packIDs = itemPacks.Keys.Where((id) => itemPacks[id].tag == tag && worthUnlockingPilotPack(id)).ToArray();
+		return packIDs.Length == 0 ? null : packIDs[UnityEngine.Random.Range(0, packIDs.Length)];
 	}
 
 	public static string priceStringForItem(string itemID)
