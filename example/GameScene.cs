@@ -26,9 +26,20 @@ public static class GameScene
 		root.AddComponent<EconomyController>().economyData = data("economy.txt");
 		root.AddComponent<ControllerSupportManager>();
 
+		var roster = root.AddComponent<SpecialCharacterController>();
+		character(root, roster, "goodguy_piggy");
+		character(root, roster, "goodguy_wingcat").AddComponent<WingcatPointDoubler>();
+		var selneTia = character(root, roster, "goodguy_selnetia").AddComponent<SelneTiaUnlocker>();
+		selneTia.playableCharacter = "goodguy_piggy";
+		selneTia.enemiesToKill = new[] { "boss_kraken", "boss_hydra" };
+		character(root, roster, "goodguy_zombunnie").AddComponent<ZombunnieUnlocker>().playableCharacter = "goodguy_wingcat";
+		var dramaLlama = character(root, roster, "goodguy_dramallama").AddComponent<DramaLlamaUnlocker>();
+		dramaLlama.playableCharacterA = "goodguy_piggy";
+		dramaLlama.playableCharacterB = "goodguy_wingcat";
+
 		var menu = child(root, "Menu");
 		game.menuController = menu.AddComponent<MenuController>();
-		foreach (var panelName in new[] { "FireModesPanel", "darkDropTickets", "AdRemovalConfirmPanel", "PurchaseTicketsErrorPanel" })
+		foreach (var panelName in new[] { "FireModesPanel", "darkDropTickets", "AdRemovalConfirmPanel", "PurchaseTicketsErrorPanel", "TimesTwoPanel" })
 		{
 			panel(menu, panelName);
 		}
@@ -47,6 +58,15 @@ public static class GameScene
 	{
 		var g = new GameObject(name);
 		g.transform.parent = parent.transform;
+		return g;
+	}
+
+	static GameObject character(GameObject root, SpecialCharacterController roster, string characterID)
+	{
+		var g = child(root, characterID);
+		var character = g.AddComponent<SpecialCharacter>();
+		character.characterID = characterID;
+		roster.orderedCharacters.Add(character);
 		return g;
 	}
 

@@ -20,6 +20,8 @@ public class EconomyController : SingletonMono<EconomyController>
 		public string[] itemIDs;
 	}
 
+	private int currentScore;
+
 	private Dictionary<string, ItemPack> itemPacks = new Dictionary<string, ItemPack>();
 
 	void bootstrap()
@@ -104,6 +106,24 @@ public class EconomyController : SingletonMono<EconomyController>
 	{
 		string[] packIDs = itemPacks.Keys.Where((id) => itemPacks[id].tag == tag && worthUnlockingPilotPack(id)).ToArray();
 		return packIDs.Length == 0 ? null : packIDs[UnityEngine.Random.Range(0, packIDs.Length)];
+	}
+
+	/// <summary>
+	/// This run's score.
+	/// </summary>
+	public static int playerScore()
+	{
+		return instance.currentScore;
+	}
+
+	public static void incrementCurrentScore(int points)
+	{
+		instance.currentScore += points;
+	}
+
+	public static void resetCurrentScore()
+	{
+		instance.currentScore = 0;
 	}
 
 	public static string priceStringForItem(string itemID)

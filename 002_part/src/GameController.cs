@@ -17,6 +17,16 @@ public class GameController : SingletonMono<GameController>
 		BroadcastMessage("bootstrapDidComplete", SendMessageOptions.DontRequireReceiver);
 	}
 
+	/// <summary>
+	/// A run with this character: the score starts at zero and its unlockers watch.
+	/// </summary>
+	public void startGame(string characterKey)
+	{
+		currentCharacterKey = characterKey;
+		EconomyController.resetCurrentScore();
+		SpecialCharacterController.instance.activateUnlockers(characterKey);
+	}
+
 	public bool isDemoBuild()
 	{
 		return EnvironmentController.boolForKey("demoBuild");
