@@ -26,6 +26,9 @@ public static class GameScene
 		root.AddComponent<EconomyController>().economyData = data("economy.txt");
 		root.AddComponent<ControllerSupportManager>();
 
+		root.AddComponent<AppsFlyerController>();
+		root.AddComponent<DLCController>().dlcDataFiles = new[] { data("dlc_pilot_pack.json") };
+
 		var roster = root.AddComponent<SpecialCharacterController>();
 		character(root, roster, "goodguy_piggy");
 		character(root, roster, "goodguy_wingcat").AddComponent<WingcatPointDoubler>();

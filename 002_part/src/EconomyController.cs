@@ -22,6 +22,9 @@ public class EconomyController : SingletonMono<EconomyController>
 
 	private int currentScore;
 
+	// Items that owned DLC unlocks; rebuilt on each ownership check, never saved.
+	private HashSet<string> dlcUnlocks = new HashSet<string>();
+
 	private Dictionary<string, ItemPack> itemPacks = new Dictionary<string, ItemPack>();
 
 	void bootstrap()
@@ -77,7 +80,25 @@ public class EconomyController : SingletonMono<EconomyController>
 
 	public static bool isItemUnlocked(string itemID)
 	{
-		return playerStringForKey("ItemUnlocked_" + itemID, null).parseBool();
+		return playerStringForKey("ItemUnlocked_" + itemID, null).parseBool() || instance.dlcUnlocks.Contains(itemID);
+	}
+
+	public static void addDlcUnlock(string itemID)
+	{
+		instance.dlcUnlocks.Add(itemID);
+	}
+
+	public static void resetDlcUnlocks()
+	{
+		instance.dlcUnlocks.Clear();
+	}
+
+	public static int numDlcUnlocks => instance.dlcUnlocks.Count;
+
+	public static void incrementGoldenTickets(int amount, string reason, bool purchased)
+	{
+		MDebug.Log("[EconomyController] " + amount + " golden tickets for " + reason + (purchased ? ", purchased" : ""));
+		incrementPlayerIntForKey("GoldenTickets", amount);
 	}
 
 	public static bool playerOwnsAdRemovalIAP()
