@@ -20,12 +20,12 @@ public class EconomyController : SingletonMono<EconomyController>
 		public string[] itemIDs;
 	}
 
+	private Dictionary<string, ItemPack> itemPacks = new Dictionary<string, ItemPack>();
+
 	private int currentScore;
 
 	// Items that owned DLC unlocks; rebuilt on each ownership check, never saved.
 	private HashSet<string> dlcUnlocks = new HashSet<string>();
-
-	private Dictionary<string, ItemPack> itemPacks = new Dictionary<string, ItemPack>();
 
 	void bootstrap()
 	{

@@ -15,7 +15,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; }
         internal static int frameCount;
     }
 
@@ -89,7 +88,6 @@ namespace UnityEngine
         // One frame: time advances, Start, Update, coroutines, then the frame's input is cleared.
         public static void Step(float deltaTime)
         {
-            Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Time.frameCount++;
             var behaviours = GameObject.scene.SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray();
@@ -122,7 +120,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             RemoteSettings.clear();
             Input.pressed.Clear();
-            Time.time = Time.deltaTime = 0f;
+            Time.time = 0f;
             Time.frameCount = 0;
             Screen.width = 1920;
             Screen.height = 1080;
