@@ -1,6 +1,8 @@
 // Stand-in for Unity's Camera, Screen, RectTransformUtility and Physics raycasts (no renderer or
 // physics engine is here). The camera looks along +z from its position; its rotation is ignored.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -48,14 +50,8 @@ namespace UnityEngine
             set => pixelRect = new Rect(value.x * Screen.width, value.y * Screen.height, value.width * Screen.width, value.height * Screen.height);
         }
 
-        public static Camera main
-        {
-            get
-            {
-                var tagged = GameObject.scene.Find(g => g.activeInHierarchy && g.tag == "MainCamera" && g.GetComponent<Camera>() != null);
-                return tagged?.GetComponent<Camera>();
-            }
-        }
+        public static Camera main => GameObject.scene.Where(g => g.activeInHierarchy && g.tag == "MainCamera")
+            .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 
         // Half the view's height at one unit ahead (perspective) or in world units (orthographic).
         float halfHeight => orthographic ? orthographicSize : MathF.Tan(fieldOfView * MathF.PI / 360f);
@@ -162,8 +158,7 @@ namespace UnityEngine
     public struct LayerMask
     {
         // Unity's built-in layers; any other name gets the next free layer from 8 (the project's layer settings).
-        static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-        static readonly System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>(layers);
+        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
 
         public static int NameToLayer(string layerName)
         {
