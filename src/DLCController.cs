@@ -37,10 +37,8 @@ public class DLCController : SingletonMono<DLCController>
 
             bool grantedPilot = false;
 
-            var marketplace = EnvironmentController.marketplace();
-
             // If we're in the editor, we check against the controller's inspector list
-            if (Application.isEditor && SingletonMono<DLCController>.instance.unlockDLCInEditor.Contains(id)) 
+            if (Application.isEditor && DLCController.instance.unlockDLCInEditor.Contains(id)) 
             {
                 owned = true;
             }
@@ -195,7 +193,7 @@ public class DLCController : SingletonMono<DLCController>
             var json = SimpleJSON.JSONNode.Parse(dlcDataFiles[i].text);
             
             var newPack = new DLCPack();
-            newPack.id = (string)json["id"];
+            newPack.id = json["id"];
             newPack.steamAppID = json["steamAppID"].AsInt;
 
             newPack.coins = json["coins"].AsInt;
@@ -206,7 +204,7 @@ public class DLCController : SingletonMono<DLCController>
 
             for (var j = 0; j < items.Count; j++)
             {
-                newPack.items.Add((string)items[j]);
+                newPack.items.Add(items[j]);
             }
 
             dlcPacks.Add(newPack);
@@ -215,7 +213,7 @@ public class DLCController : SingletonMono<DLCController>
         }
 
 
-        NotificationServer.instance.addObserver(base.gameObject, "BootstrapDidCompleteNotification", () =>
+        NotificationServer.instance.addObserver(gameObject, "BootstrapDidCompleteNotification", () =>
         {
             // Checked one second after bootstrap. This first check posts no InstalledDlcHasChanged
             // notification.
@@ -225,7 +223,7 @@ public class DLCController : SingletonMono<DLCController>
             });
         });
 
-        NotificationServer.instance.addObserver(base.gameObject, "ShowFitoutDidCompleteNotification", () =>
+        NotificationServer.instance.addObserver(gameObject, "ShowFitoutDidCompleteNotification", () =>
         {
             if (checkDLCOwnership())
             {
@@ -233,7 +231,7 @@ public class DLCController : SingletonMono<DLCController>
             }
         });
 
-        NotificationServer.instance.addObserver(base.gameObject, "checkDLCOwnershipNotification", () =>
+        NotificationServer.instance.addObserver(gameObject, "checkDLCOwnershipNotification", () =>
         {
             if (checkDLCOwnership())
             {

@@ -33,7 +33,7 @@ public class ShowShootButton : OfferPanel
 			return;
 		}
 
-		ControllerSupportManager csm = SingletonMono<ControllerSupportManager>.instance;
+		ControllerSupportManager csm = ControllerSupportManager.instance;
 		if (csm.LastInputType == ControllerSupportManager.InputType.Keyboard
 		    ||
 		    csm.LastInputType == ControllerSupportManager.InputType.Controller)
