@@ -32,7 +32,7 @@ public class AlignViewportWithRectTransform : MonoBehaviour
         float xMax = 0;
         float yMin = 1;
         float yMax = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < worldCorners.Length; i++)
         {
             Vector3 screenSpaceCorner = RectTransformUtility.WorldToScreenPoint(rectCam, worldCorners[i]);
             Vector2 coord = Vector2.Scale(screenSpaceCorner, normalizeCoeff);
